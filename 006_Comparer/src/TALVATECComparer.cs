@@ -1,0 +1,16 @@
+using KellermanSoftware.CompareNetObjects;
+
+namespace Comparer
+{
+    public class TALVATECComparer : CompareObjects
+    {
+        /// <summary>
+        /// Raises MaxDifferences to 50 so comparison reports more differences before stopping.
+        /// </summary>
+        public TALVATECComparer()
+        {
+            // 增加对比属性检查的数量
+            MaxDifferences = 50;
+        }
+    }
+}
