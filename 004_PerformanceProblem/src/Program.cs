@@ -9,18 +9,17 @@ namespace PerformanceProblem
     {
         static void Main(string[] args)
         {
-            CompareObjects co = new CompareObjects();
+            CompareLogic co = new CompareLogic();
 
-            var configurationStore = new ConfigurationStore(new TypeMapFactory(), Mappers.MapperRegistry.AllMappers());
-            IMappingEngine cloneMapper = new MappingEngine(configurationStore);
+            var configurationStore = new MapperConfiguration(cfg => { });
+            IMapper cloneMapper = configurationStore.CreateMapper();
 
             Stopwatch sw = new Stopwatch();
             // Timing includes both the comparison and writing the differences text, so console
             // output cost is part of the reported figure.
             sw.Start();
             // Comparing the engine with itself still walks its whole object graph.
-            co.Compare(cloneMapper, cloneMapper);
-            Console.WriteLine(co.DifferencesString);
+            Console.WriteLine(co.Compare(cloneMapper, cloneMapper).DifferencesString);
             sw.Stop();
 
             Console.WriteLine(sw.ElapsedMilliseconds);

@@ -2,7 +2,7 @@ using KellermanSoftware.CompareNetObjects;
 
 namespace Comparer
 {
-    public class TALVATECComparer : CompareObjects
+    public class TALVATECComparer : CompareLogic
     {
         /// <summary>
         /// Raises MaxDifferences to 50 so comparison reports more differences before stopping.
@@ -10,7 +10,8 @@ namespace Comparer
         public TALVATECComparer()
         {
             // 增加对比属性检查的数量
-            MaxDifferences = 50;
+            Config.MaxDifferences = 50;
+            Config.AttributesToIgnore.Add(typeof(CompareIgnoreAttribute));
         }
     }
 }

@@ -75,7 +75,7 @@ namespace Zalvotor.DataAccess
 
                 // Code rows carry their own LabTestId; nothing here links them to the row just
                 // inserted, so callers must fill in the ids beforehand.
-                foreach (var code in newTest.LabTestCodeList)
+                foreach (ILabTestCode code in newTest.LabTestCodeList)
                 {
                     using (DataParms param = new DataParms(System.Data.SqlDbType.Int, "DescriptionTypeId",
                         code.LabTestCodeDescriptionTypeId.ToString()))
@@ -107,7 +107,7 @@ namespace Zalvotor.DataAccess
                 // Write the data for the panels
                 if (newTest.LabTestPanelList.Count > 0)
                 {
-                    foreach (var panel in newTest.LabTestPanelList)
+                    foreach (ILabTestPanel panel in newTest.LabTestPanelList)
                     {
                         using (DataParms param = new DataParms(System.Data.SqlDbType.VarChar, "PanelName",
                             panel.LabTestPanelName))
@@ -138,7 +138,7 @@ namespace Zalvotor.DataAccess
                 // Write the data for the Aliases 
                 if (newTest.LabTestAliasesList.Count > 0)
                 {
-                    foreach (var alias in newTest.LabTestAliasesList)
+                    foreach (ILabTestAlias alias in newTest.LabTestAliasesList)
                     {
                         using (DataParms param = new DataParms(System.Data.SqlDbType.VarChar, "Alias",
                             alias.LabTestAlias))
@@ -163,7 +163,7 @@ namespace Zalvotor.DataAccess
                 // Write the data for the Perf Labs 
                 if (newTest.LabTestPerformingLabList.Count > 0)
                 {
-                    foreach (var location in newTest.LabTestPerformingLabList)
+                    foreach (ILabTestPerformingLab location in newTest.LabTestPerformingLabList)
                     {
                         using (DataParms param = new DataParms(System.Data.SqlDbType.VarChar, "PerformingLab",
                             location.PerformingLab))
@@ -232,7 +232,7 @@ namespace Zalvotor.DataAccess
                 // Write the data for the Lab Images 
                 if (newTest.LabTestImageList.Count > 0)
                 {
-                    foreach (var image in newTest.LabTestImageList)
+                    foreach (ILabTestImage image in newTest.LabTestImageList)
                     {
                         // The image data is sent as the result of ToString, not as its raw bytes.
                         using (DataParms param = new DataParms(System.Data.SqlDbType.VarBinary, "imageData",

@@ -15,13 +15,14 @@ namespace Zalvotor.Utilities
         {
             try
             {
-                CompareObjects compareObjects = new CompareObjects();
+                CompareLogic compareObjects = new CompareLogic();
                 // The library stops comparing after this many differences, so very large objects
                 // may return a truncated list.
-                compareObjects.MaxDifferences = 5000;
-                compareObjects.Compare(orig, updated);
+                compareObjects.Config.MaxDifferences = 5000;
+                // A lab test's members are explicit interface implementations, which are private.
+                compareObjects.Config.ComparePrivateProperties = true;
 
-                return compareObjects.Differences;
+                return compareObjects.Compare(orig, updated).Differences;
             }
             catch (Exception)
             {

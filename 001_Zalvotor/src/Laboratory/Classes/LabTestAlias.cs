@@ -5,6 +5,7 @@ namespace Zalvotor.Laboratory.Classes
     /// <summary>
     /// Only reachable through ILabTestAlias. LabTestId links the alias to its parent test.
     /// </summary>
+    [Serializable()]
     public class LabTestAlias : Zalvotor.Laboratory.Interfaces.ILabTestAlias
     {
         string Zalvotor.Laboratory.Interfaces.ILabTestAlias.LabTestAlias { get; set; }

@@ -2,6 +2,7 @@ using System;
 
 namespace Zalvotor.Laboratory.Classes
 {
+    [Serializable()]
     public class LabTestCode : Zalvotor.Laboratory.Interfaces.ILabTestCode
     {
         /// <summary>

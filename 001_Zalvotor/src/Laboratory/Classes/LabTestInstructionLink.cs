@@ -7,6 +7,7 @@ namespace Zalvotor.Laboratory.Classes
     /// Plain data holder. Its members can only be reached through an ILabTestInstructionLink
     /// reference.
     /// </summary>
+    [Serializable()]
     public class LabTestInstructionLink : ILabTestInstructionLink
     {
         string ILabTestInstructionLink.DisplayText { get; set; }

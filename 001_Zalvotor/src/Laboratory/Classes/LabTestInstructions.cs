@@ -5,6 +5,7 @@ namespace Zalvotor.Laboratory.Classes
     /// <summary>
     /// LabTestInstructionTypeId tells instruction kinds apart, and a test may hold several.
     /// </summary>
+    [Serializable()]
     public class LabTestInstructions : Zalvotor.Laboratory.Interfaces.ILabTestInstructions
     {
         string Zalvotor.Laboratory.Interfaces.ILabTestInstructions.LabTestInstruction { get; set; }

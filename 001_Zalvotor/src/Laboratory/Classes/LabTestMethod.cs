@@ -6,6 +6,7 @@ namespace Zalvotor.Laboratory.Classes
     /// <summary>
     /// Plain data holder. Its members can only be reached through an ILabTestMethod reference.
     /// </summary>
+    [Serializable()]
     public class LabTestMethod : ILabTestMethod
     {
         Guid ILabTestMethod.LabTestId { get; set; }

@@ -6,6 +6,7 @@ namespace Zalvotor.Laboratory.Classes
     /// <summary>
     /// Plain data holder. Its members can only be reached through an ILabTestPanel reference.
     /// </summary>
+    [Serializable()]
     public class LabTestPanel : ILabTestPanel
     {
         string ILabTestPanel.LabTestPanelName { get; set; }

@@ -5,6 +5,7 @@ namespace Zalvotor.Laboratory.Classes
     /// <summary>
     /// Unlike the single PerformedBy fields on LabTest, a test can list several of these.
     /// </summary>
+    [Serializable()]
     public class LabTestPerformingLab : Zalvotor.Laboratory.Interfaces.ILabTestPerformingLab
     {
         string Zalvotor.Laboratory.Interfaces.ILabTestPerformingLab.PerformingLab { get; set; }

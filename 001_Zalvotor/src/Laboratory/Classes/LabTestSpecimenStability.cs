@@ -1,0 +1,9 @@
+using System;
+
+namespace Zalvotor.Laboratory.Classes
+{
+    [Serializable()]
+    public class LabTestSpecimenStability
+    {
+    }
+}
