@@ -97,9 +97,6 @@ namespace Zalvotor.DataAccess
                     SqlDataAdapter da = new SqlDataAdapter();
                     SqlCommand cmd = new SqlCommand(sProcName, dbConn);
                     cmd.CommandType = CommandType.StoredProcedure;
-                    // The procedure runs here once and then again inside Fill, so any side effects
-                    // it has happen twice per call.
-                    cmd.ExecuteNonQuery();
                     da.SelectCommand = cmd;
                     da.Fill(ds);
                     dbConn.Close();
@@ -113,7 +110,8 @@ namespace Zalvotor.DataAccess
                 }
                 finally
                 {
-                    dbConn.Dispose();
+                    if (dbConn != null)
+                        dbConn.Dispose();
                 }
             }
         }
@@ -139,9 +137,6 @@ namespace Zalvotor.DataAccess
                     cmd.Parameters.Add("@" + dp[i].sprocParmName, dp[i].sprocParmDataType).Value = dp[i].sprocParmValue;
                  }
 
-                // As with the parameterless call, the procedure executes twice: here and again
-                // when Fill runs the select command.
-                cmd.ExecuteNonQuery();
                 da.SelectCommand = cmd;
                 da.Fill(ds);
 		        return ds;

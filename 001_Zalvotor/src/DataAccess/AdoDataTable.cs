@@ -120,9 +120,6 @@ namespace Zalvotor.DataAccess
                 using (SqlCommand cmd = new SqlCommand(sProcName, dbConn))
                 {
                     cmd.CommandType = CommandType.StoredProcedure;
-                    // The procedure is executed here and again by Fill, so its side effects happen
-                    // twice.
-                    cmd.ExecuteNonQuery();
                     da.SelectCommand = cmd;
                 }
                 // Fill runs after the using block has disposed the command; it still uses that
@@ -171,7 +168,6 @@ namespace Zalvotor.DataAccess
                     {
                         cmd.Parameters.Add("@" + dp[i].sprocParmName, dp[i].sprocParmDataType).Value = dp[i].sprocParmValue;
                     }
-                    cmd.ExecuteNonQuery();
                     da.SelectCommand = cmd;
                 }
                 // Fill loads only the first result set into the table; any later result sets are
@@ -217,12 +213,17 @@ namespace Zalvotor.DataAccess
                     cmd.CommandType = CommandType.StoredProcedure;
                     for (int i = 0; i < dp.Count; i++)
                     {
-                    // Guid values are converted here before they reach the parameter. Other types
-                    // are handed over as strings for the provider to convert.
+                    // Guid values, and VarBinary values carried as Base64, are converted here before
+                    // they reach the parameter. Other types are handed over as strings for the
+                    // provider to convert.
                     if (dp[i].sprocParmDataType == SqlDbType.UniqueIdentifier)
                     {
                         newGuid = new Guid(dp[i].sprocParmValue);
                         cmd.Parameters.Add("@" + dp[i].sprocParmName, dp[i].sprocParmDataType).Value = newGuid;
+                    }
+                    else if (dp[i].sprocParmDataType == SqlDbType.VarBinary)
+                    {
+                        cmd.Parameters.Add("@" + dp[i].sprocParmName, dp[i].sprocParmDataType).Value = Convert.FromBase64String(dp[i].sprocParmValue);
                     }
                     else
                     {
@@ -274,6 +275,10 @@ namespace Zalvotor.DataAccess
                     {
                         newGuid = new Guid(dp[i].sprocParmValue);
                         cmd.Parameters.Add("@" + dp[i].sprocParmName, dp[i].sprocParmDataType).Value = newGuid;
+                    }
+                    else if (dp[i].sprocParmDataType == SqlDbType.VarBinary)
+                    {
+                        cmd.Parameters.Add("@" + dp[i].sprocParmName, dp[i].sprocParmDataType).Value = Convert.FromBase64String(dp[i].sprocParmValue);
                     }
                     else
                     {

@@ -24,8 +24,8 @@ namespace Zalvotor.DataAccess
             // child rows are committed together or rolled back together.
             AdoDataTable adtDB = new AdoDataTable();
 
-            // Get connection to the LabManual database
-            SqlConnection dbConn = adtDB.GetConnection("LabManualDB");
+            // Get connection to the LabManual database; it is disposed when this call ends.
+            using SqlConnection dbConn = adtDB.GetConnection("LabManualDB");
 
             // Begin the Transaction
             SqlTransaction dbTran = dbConn.BeginTransaction();
@@ -234,9 +234,9 @@ namespace Zalvotor.DataAccess
                 {
                     foreach (ILabTestImage image in newTest.LabTestImageList)
                     {
-                        // The image data is sent as the result of ToString, not as its raw bytes.
+                        // The image bytes travel as Base64 text; UpsertWithParams turns them back into bytes.
                         using (DataParms param = new DataParms(System.Data.SqlDbType.VarBinary, "imageData",
-                            image.LabImage.ToString()))
+                            Convert.ToBase64String(image.LabImage)))
                         {
                             dp.Add(param);
                         }
@@ -299,8 +299,7 @@ namespace Zalvotor.DataAccess
             }
             catch
             {
-                // Rolls back everything written in this call. The connection and command are never
-                // disposed on either path.
+                // Rolls back everything written in this call.
                 dbTran.Rollback();
                 return false;
             }

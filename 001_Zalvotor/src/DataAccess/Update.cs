@@ -22,7 +22,8 @@ namespace Zalvotor.DataAccess
         public bool UpdateLabTest(ILabTest newTest)
         {
             AdoDataTable Computer = new AdoDataTable();
-            SqlConnection conn= Computer.GetConnection("LabManualDB");
+            // Disposed when this call ends, whichever way it ends.
+            using SqlConnection conn= Computer.GetConnection("LabManualDB");
             // BeginTransaction sits outside the try, so a failure here reaches the caller as an
             // exception instead of a false return.
             SqlTransaction myTxn = conn.BeginTransaction();
@@ -198,7 +199,7 @@ namespace Zalvotor.DataAccess
                     foreach (ILabTestImage labTestImage in newTest.LabTestImageList)
                     {
                         // Images are sent without a LabTestId, unlike every other child row.
-                        using (DataParms imageDataParm = new DataParms(System.Data.SqlDbType.VarBinary, "imageData", labTestImage.LabImage.ToString()))
+                        using (DataParms imageDataParm = new DataParms(System.Data.SqlDbType.VarBinary, "imageData", Convert.ToBase64String(labTestImage.LabImage)))
                         {
                             paramList.Add(imageDataParm);
                         }

@@ -27,12 +27,11 @@ namespace Zalvotor.Laboratory.DTO
         string Zalvotor.Laboratory.Interfaces.ILabTest.SpecimenRequiredIncrementType { get; set; }
         int Zalvotor.Laboratory.Interfaces.ILabTest.SpecimenRequiredIncrementTypeId { get; set; }
         /// <summary>
-        /// No list or array here is initialized, so each one is null until it is assigned. Readers
-        /// must check for null, not just for an empty list.
+        /// Every list here starts empty; the arrays are null until they are assigned.
         /// </summary>
-        IList<Zalvotor.Laboratory.Classes.LabTestSpecimenStability> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestSpecimenStabilityValues { get; set; }
-        IList<Zalvotor.Laboratory.Classes.LabTestPanel> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestPanelList { get; set; }
-        IList<Zalvotor.Laboratory.Classes.LabTestImage> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestImageList { get; set; }
+        IList<Zalvotor.Laboratory.Classes.LabTestSpecimenStability> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestSpecimenStabilityValues { get; set; } = new List<Zalvotor.Laboratory.Classes.LabTestSpecimenStability>();
+        IList<Zalvotor.Laboratory.Classes.LabTestPanel> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestPanelList { get; set; } = new List<Zalvotor.Laboratory.Classes.LabTestPanel>();
+        IList<Zalvotor.Laboratory.Classes.LabTestImage> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestImageList { get; set; } = new List<Zalvotor.Laboratory.Classes.LabTestImage>();
         byte[] Zalvotor.Laboratory.Interfaces.ILabTest.ContainerImage { get; set; }
         byte[] Zalvotor.Laboratory.Interfaces.ILabTest.AlternateContainerImage { get; set; }
         string Zalvotor.Laboratory.Interfaces.ILabTest.ContainerDescription { get; set; }
@@ -48,8 +47,8 @@ namespace Zalvotor.Laboratory.DTO
         int Zalvotor.Laboratory.Interfaces.ILabTest.MinimumSampleIncrementTypeId { get; set; }
         string Zalvotor.Laboratory.Interfaces.ILabTest.PhlebotomyInstructions { get; set; }
         string Zalvotor.Laboratory.Interfaces.ILabTest.PatientInstructions { get; set; }
-        IList<Zalvotor.Laboratory.Interfaces.ILabTestInstructionLink> Zalvotor.Laboratory.Interfaces.ILabTest.InstructionLinkList { get; set; }
-        IList<Zalvotor.Laboratory.Interfaces.ILabTestMethod> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestMethodList { get; set; }
+        IList<Zalvotor.Laboratory.Interfaces.ILabTestInstructionLink> Zalvotor.Laboratory.Interfaces.ILabTest.InstructionLinkList { get; set; } = new List<Zalvotor.Laboratory.Interfaces.ILabTestInstructionLink>();
+        IList<Zalvotor.Laboratory.Interfaces.ILabTestMethod> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestMethodList { get; set; } = new List<Zalvotor.Laboratory.Interfaces.ILabTestMethod>();
         string Zalvotor.Laboratory.Interfaces.ILabTest.LabTestPerformedBy { get; set; }
         string Zalvotor.Laboratory.Interfaces.ILabTest.LabTestNotes { get; set; }
         int Zalvotor.Laboratory.Interfaces.ILabTest.SpecimenRetentionTimeValue { get; set; }
@@ -59,14 +58,14 @@ namespace Zalvotor.Laboratory.DTO
         string Zalvotor.Laboratory.Interfaces.ILabTest.LabTestAnalyticTimeDescription { get; set; }
         int Zalvotor.Laboratory.Interfaces.ILabTest.LabTestAnalyticTimeTypeId { get; set; }
         string Zalvotor.Laboratory.Interfaces.ILabTest.PerformedByHyperLink { get; set; }
-        IList<Zalvotor.Laboratory.Classes.LabTestCode> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestCodeList { get; set; }
+        IList<Zalvotor.Laboratory.Classes.LabTestCode> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestCodeList { get; set; } = new List<Zalvotor.Laboratory.Classes.LabTestCode>();
         /// <summary>
         /// This is a string, while child records hold LabTestId as a Guid, so matching them needs a
         /// parse or a ToString.
         /// </summary>
         string Zalvotor.Laboratory.Interfaces.ILabTest.LabTestGuid { get; set; }
-        IList<Zalvotor.Laboratory.Classes.LabTestAlias> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestAliasesList { get; set; }
-        IList<Zalvotor.Laboratory.Classes.LabTestInstructions> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestInstructions { get; set; }
-        IList<Zalvotor.Laboratory.Classes.LabTestPerformingLab> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestPerformingLabList { get; set; }
+        IList<Zalvotor.Laboratory.Classes.LabTestAlias> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestAliasesList { get; set; } = new List<Zalvotor.Laboratory.Classes.LabTestAlias>();
+        IList<Zalvotor.Laboratory.Classes.LabTestInstructions> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestInstructions { get; set; } = new List<Zalvotor.Laboratory.Classes.LabTestInstructions>();
+        IList<Zalvotor.Laboratory.Classes.LabTestPerformingLab> Zalvotor.Laboratory.Interfaces.ILabTest.LabTestPerformingLabList { get; set; } = new List<Zalvotor.Laboratory.Classes.LabTestPerformingLab>();
     }
 }
