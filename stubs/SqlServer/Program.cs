@@ -367,6 +367,7 @@ namespace SqlServer
         static void WriteResultSet(MySqlDataReader reader, BinaryWriter reply)
         {
             int count = reader.FieldCount;
+            byte[][] typeInfos = new byte[count][];
             reply.Write((byte)0x81);
             reply.Write((ushort)count);
             for (int i = 0; i < count; i++)
@@ -375,17 +376,18 @@ namespace SqlServer
                 reply.Write((ushort)0x0001);
                 Type type = reader.GetFieldType(i);
                 if (type == typeof(bool))
-                    reply.Write(new byte[] { 0x68, 1 });
+                    typeInfos[i] = new byte[] { 0x68, 1 };
                 else if (type == typeof(Guid))
-                    reply.Write(new byte[] { 0x24, 16 });
+                    typeInfos[i] = new byte[] { 0x24, 16 };
                 else if (type == typeof(long) || type == typeof(uint) || type == typeof(ulong))
-                    reply.Write(new byte[] { 0x26, 8 });
+                    typeInfos[i] = new byte[] { 0x26, 8 };
                 else if (type == typeof(int) || type == typeof(short) || type == typeof(ushort) || type == typeof(byte) || type == typeof(sbyte))
-                    reply.Write(new byte[] { 0x26, 4 });
+                    typeInfos[i] = new byte[] { 0x26, 4 };
                 else if (type == typeof(byte[]))
-                    reply.Write(new byte[] { 0xA5, 0xFF, 0xFF });
+                    typeInfos[i] = new byte[] { 0xA5, 0xFF, 0xFF };
                 else
-                    reply.Write(new byte[] { 0xE7, 0xFF, 0xFF, 0x09, 0x04, 0xD0, 0x00, 0x34 });
+                    typeInfos[i] = new byte[] { 0xE7, 0xFF, 0xFF, 0x09, 0x04, 0xD0, 0x00, 0x34 };
+                reply.Write(typeInfos[i]);
                 string name = reader.GetName(i);
                 reply.Write((byte)name.Length);
                 reply.Write(Encoding.Unicode.GetBytes(name));
@@ -396,20 +398,24 @@ namespace SqlServer
             {
                 reply.Write((byte)0xD1);
                 for (int i = 0; i < count; i++)
-                    WriteValue(reader.GetFieldType(i), reader.IsDBNull(i) ? null : reader.GetValue(i), reply);
+                    WriteValue(typeInfos[i], reader.IsDBNull(i) ? null : reader.GetValue(i), reply);
                 rows++;
             }
             Done(reply, 0xFF, 0x11, rows);
         }
 
-        static void WriteValue(Type type, object value, BinaryWriter reply)
+        /// <summary>
+        /// Writes a value in the form of its column's TYPE_INFO: bit, uniqueidentifier and int as a
+        /// length byte and the value, the max types as a long value.
+        /// </summary>
+        static void WriteValue(byte[] typeInfo, object value, BinaryWriter reply)
         {
-            if (type == typeof(bool) || type == typeof(Guid) || (type.IsPrimitive && type != typeof(char) && type != typeof(float) && type != typeof(double)))
+            if (typeInfo[0] == 0x68 || typeInfo[0] == 0x24 || typeInfo[0] == 0x26)
             {
                 byte[] bytes = value == null ? new byte[0]
                     : value is bool flag ? new byte[] { (byte)(flag ? 1 : 0) }
                     : value is Guid guid ? guid.ToByteArray()
-                    : type == typeof(long) || type == typeof(uint) || type == typeof(ulong) ? BitConverter.GetBytes(Convert.ToInt64(value))
+                    : typeInfo[1] == 8 ? BitConverter.GetBytes(Convert.ToInt64(value))
                     : BitConverter.GetBytes(Convert.ToInt32(value));
                 reply.Write((byte)bytes.Length);
                 reply.Write(bytes);
