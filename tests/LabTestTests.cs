@@ -49,5 +49,28 @@ namespace Tests
                 Assert.AreEqual("CODE-Glucose", ((ILabTestCode)copy.LabTestCodeList[0]).LabTestCodeValue);
             }
         }
+
+        public class Node
+        {
+            private Guid id = Guid.NewGuid();
+            public Guid Id => id;
+            public Node Parent;
+            public List<Node> Children = new List<Node>();
+        }
+
+        public class Panel : Node { }
+
+        [TestMethod]
+        public void DeepCopyKeepsBaseClassFieldsAndEndsAtBackReferences()
+        {
+            Panel parent = new Panel();
+            parent.Children.Add(new Panel { Parent = parent });
+
+            Panel copy = CreateClone.DeepCopy(parent);
+
+            Assert.AreEqual(parent.Id, copy.Id);
+            Assert.AreNotSame(parent.Children[0], copy.Children[0]);
+            Assert.AreSame(copy, copy.Children[0].Parent);
+        }
     }
 }

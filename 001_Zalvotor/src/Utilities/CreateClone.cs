@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq.Expressions;
 
@@ -37,24 +38,28 @@ namespace Zalvotor.Utilities
         {
             // Null input throws here, so Process only receives null for nested values.
             if (obj != null)
-                return (T)Process(obj);
+                return (T)Process(obj, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
             else
                 throw new ArgumentNullException("Object cannot be null");
         }
 
         /// <summary>
         /// Rebuilds the object graph recursively and copies fields directly rather than through
-        /// properties or serialization.
+        /// properties or serialization. An object met again, as through a back-reference, gets the
+        /// copy already made of it, so cycles end and shared references stay shared.
         /// </summary>
-        static object Process(object obj)
+        static object Process(object obj, Dictionary<object, object> copies)
         {
             if (obj == null)
                 return null;
+            if (copies.TryGetValue(obj, out object copy))
+                return copy;
             Type type = obj.GetType();
 
-            // Value types are boxed copies and strings are immutable, so returning the same
-            // instance is enough.
-            if (type.IsValueType || type == typeof(string))
+            // Primitives and enums are boxed copies and strings are immutable, so returning the
+            // same instance is enough. Other structs are copied field by field below, as they may
+            // hold references.
+            if (type.IsPrimitive || type.IsEnum || type == typeof(string))
             {
                 return obj;
 
@@ -70,24 +75,26 @@ namespace Zalvotor.Utilities
                         // The new array has the same element type and length. Each element is
                         // copied recursively, so an int[3] becomes a new int[3].
                         Array copied = Array.CreateInstance(elementType, array.Length);
+                        copies[obj] = copied;
                         for (int i = 0; i < array.Length; i++)
                         {
-                            copied.SetValue(Process(array.GetValue(i)), i);
+                            copied.SetValue(Process(array.GetValue(i), copies), i);
                         }
                         return Convert.ChangeType(copied, obj.GetType());
                     }
                 }
             }
-            else if (type.IsClass)
+            else if (type.IsClass || type.IsValueType)
             {
                 // Needs a public parameterless constructor, or CreateInstance throws.
                 object toret = Activator.CreateInstance(obj.GetType());
+                copies[obj] = toret;
 
                 // Includes private fields so internal state is copied, not just the public
-                // surface.
-                FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.NonPublic |
-                                                    BindingFlags.Instance);
-                foreach (FieldInfo field in fields)
+                // surface; each base class is walked too, as its private fields are not inherited.
+                for (Type declaring = type; declaring != null; declaring = declaring.BaseType)
+                foreach (FieldInfo field in declaring.GetFields(BindingFlags.Public | BindingFlags.NonPublic |
+                                                    BindingFlags.Instance | BindingFlags.DeclaredOnly))
                 {
                     object fieldValue = field.GetValue(obj);
 
@@ -96,7 +103,7 @@ namespace Zalvotor.Utilities
                     if (fieldValue == null)
                         continue;
 
-                    field.SetValue(toret, Process(fieldValue));
+                    field.SetValue(toret, Process(fieldValue, copies));
                 }
 
                 return toret;
