@@ -21,9 +21,9 @@ namespace Zalvotor.DataAccess
         /// </summary>
         public bool UpdateLabTest(ILabTest newTest)
         {
-            AdoDataTable Computer = new AdoDataTable();
+            AdoDataTable adtDB = new AdoDataTable();
             // Disposed when this call ends, whichever way it ends.
-            using SqlConnection conn= Computer.GetConnection("LabManualDB");
+            using SqlConnection conn= adtDB.GetConnection("LabManualDB");
             // BeginTransaction sits outside the try, so a failure here reaches the caller as an
             // exception instead of a false return.
             SqlTransaction myTxn = conn.BeginTransaction();
@@ -56,7 +56,7 @@ namespace Zalvotor.DataAccess
                 }
                 // The test row is written before any child row. A false result is turned into an
                 // exception so the catch handles it the same way as any other failure.
-                if(Computer.UpsertWithParams("AddLabTest", paramList,conn, cmd) == false)
+                if(adtDB.UpsertWithParams("AddLabTest", paramList,conn, cmd) == false)
                 {
                     throw new Exception("Add Lab Test Failed");
                 }
@@ -82,7 +82,7 @@ namespace Zalvotor.DataAccess
                         paramList.Add(labTestIdParm);
                     }
 
-                    if (Computer.UpsertWithParams("AddLabTestTestCode", paramList,conn, cmd) == false)
+                    if (adtDB.UpsertWithParams("AddLabTestTestCode", paramList,conn, cmd) == false)
                     {
                         throw new Exception("Add Lab Test Code Failed");
                     }
@@ -107,7 +107,7 @@ namespace Zalvotor.DataAccess
                             paramList.Add(labTestIdParm);
                         }
 
-                        if (Computer.UpsertWithParams("AddLabTestPanel", paramList, conn, cmd) == false)
+                        if (adtDB.UpsertWithParams("AddLabTestPanel", paramList, conn, cmd) == false)
                         {
                             throw new Exception("Add Lab Test Panel Failed");
                         }
@@ -129,7 +129,7 @@ namespace Zalvotor.DataAccess
                             paramList.Add(labTestIdParm);
                         }
 
-                        if (Computer.UpsertWithParams("AddLabTestAlias", paramList, conn, cmd) == false)
+                        if (adtDB.UpsertWithParams("AddLabTestAlias", paramList, conn, cmd) == false)
                         {
                             throw new Exception("Add Lab Test Alias Failed");
                         }
@@ -155,7 +155,7 @@ namespace Zalvotor.DataAccess
                             paramList.Add(labTestIdParm);
                         }
 
-                        if (Computer.UpsertWithParams("AddPerformingLab", paramList, conn, cmd) == false)
+                        if (adtDB.UpsertWithParams("AddPerformingLab", paramList, conn, cmd) == false)
                         {
                             throw new Exception("Add Performing Lab Failed");
                         }
@@ -185,7 +185,7 @@ namespace Zalvotor.DataAccess
                             paramList.Add(labTestIdParm);
                         }
 
-                        if (Computer.UpsertWithParams("AddLabTestInstructionLink", paramList, conn, cmd) == false)
+                        if (adtDB.UpsertWithParams("AddLabTestInstructionLink", paramList, conn, cmd) == false)
                         {
                             throw new Exception("Add Instruction Link Failed");
                         }
@@ -216,7 +216,7 @@ namespace Zalvotor.DataAccess
                             paramList.Add(imageTypeParm);
                         }
 
-                        if (Computer.UpsertWithParams("AddImageToLabManualApplication", paramList, conn, cmd) == false)
+                        if (adtDB.UpsertWithParams("AddImageToLabManualApplication", paramList, conn, cmd) == false)
                         {
                             throw new Exception("Add Lab Image Failed");
                         }
@@ -237,7 +237,7 @@ namespace Zalvotor.DataAccess
                         {
                             paramList.Add(labTestIdParm);
                         }
-                        if (Computer.UpsertWithParams("AddLabTestMethod", paramList, conn, cmd) == false)
+                        if (adtDB.UpsertWithParams("AddLabTestMethod", paramList, conn, cmd) == false)
                         {
                             throw new Exception("Add Lab Test Method Failed");
                         }
