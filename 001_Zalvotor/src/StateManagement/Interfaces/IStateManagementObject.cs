@@ -8,7 +8,7 @@ namespace Zalvotor.StateManagement.Interfaces
     /// </summary>
     public class IStateManagementObject
     {
-        string IStateMAnagedObjectName { get; set; }
+        string IStateManagedObjectName { get; set; }
         string IStateManagedObjectDescription { get; set; }
         IList<object> StateManagedObjectItemList { get; set; }
     }
