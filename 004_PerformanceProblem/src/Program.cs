@@ -11,8 +11,8 @@ namespace PerformanceProblem
         {
             CompareLogic co = new CompareLogic();
 
-            var configurationStore = new MapperConfiguration(cfg => { });
-            IMapper cloneMapper = configurationStore.CreateMapper();
+            var mapperConfiguration = new MapperConfiguration(cfg => { });
+            IMapper cloneMapper = mapperConfiguration.CreateMapper();
 
             Stopwatch sw = new Stopwatch();
             // Timing includes both the comparison and writing the differences text, so console
