@@ -63,10 +63,9 @@ namespace Zalvotor.DataAccess
 	    {
 		    try
 		    {
-			    ConnectionStringSettingsCollection cssSection = System.Configuration.ConfigurationManager.ConnectionStrings;
 			    SqlConnection dbConn = new SqlConnection();
-			    // The lookup goes through the property, not the local section read just above, so
-			    // a collection assigned through the setter is the one used.
+			    // The lookup goes through the property, so a collection assigned through the setter
+			    // is the one used.
 			    dbConn.ConnectionString = this.ConnectionStringsCollection[conName].ConnectionString;
 			    dbConn.Open();
 
@@ -162,9 +161,6 @@ namespace Zalvotor.DataAccess
             SqlConnection dbConn = getConnection(connectionName);
             try
             {
-                DataTable dt = new DataTable();
-                SqlDataAdapter da = new SqlDataAdapter();
-
                 SqlCommand cmd = new SqlCommand(sProcName, dbConn);
                 cmd.CommandType = CommandType.StoredProcedure;
 

@@ -80,7 +80,6 @@ namespace Zalvotor.DataAccess
         {
             try
             {
-                ConnectionStringSettingsCollection cssSection = System.Configuration.ConfigurationManager.ConnectionStrings;
                 SqlConnection dbConn = new SqlConnection();
                 dbConn.ConnectionString = this.ConnectionStringsCollection[conName].ConnectionString;
 

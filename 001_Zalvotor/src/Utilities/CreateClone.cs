@@ -80,7 +80,7 @@ namespace Zalvotor.Utilities
                         {
                             copied.SetValue(Process(array.GetValue(i), copies), i);
                         }
-                        return Convert.ChangeType(copied, obj.GetType());
+                        return copied;
                     }
                 }
             }
